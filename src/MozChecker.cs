@@ -40,7 +40,7 @@ namespace Bulk_Moz_DA_Checker
             int expireticks = (int)DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1)).TotalSeconds + 300;
             string strSignature = MozChecker.CreateHashSignature(Properties.Settings.Default.MozAccessID.ToString(), Properties.Settings.Default.MozSecretKey.ToString(), expireticks.ToString());
             string page_attributes = "103079231520";
-            string strRequestUri = "http://lsapi.seomoz.com/linkscape/url-metrics/?Cols=" + page_attributes + "&AccessID=" + Properties.Settings.Default.MozAccessID.ToString() + "&Expires=" + expireticks.ToString() + "&Signature=" + strSignature;
+            string strRequestUri = Properties.Settings.Default.MozAPIUrl + "?Cols=" + page_attributes + "&AccessID=" + Properties.Settings.Default.MozAccessID.ToString() + "&Expires=" + expireticks.ToString() + "&Signature=" + strSignature;
 
             dynamic MozFromJson = null;
 

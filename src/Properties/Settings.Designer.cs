@@ -61,5 +61,17 @@ namespace Bulk_Moz_DA_Checker.Properties {
                 this["RememberWebsites"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://lsapi.seomoz.com/linkscape/url-metrics/")]
+        public string MozAPIUrl {
+            get {
+                return ((string)(this["MozAPIUrl"]));
+            }
+            set {
+                this["MozAPIUrl"] = value;
+            }
+        }
     }
 }

@@ -23,6 +23,8 @@ namespace Bulk_Moz_DA_Checker
                 MainWindow.ManageMozAPIKey.IsEnabled = false;
                 MainWindow.ExportResultsButton.IsEnabled = false;
                 MainWindow.ResultsGrid.Items.Clear();
+                MainWindow.ErrorsThisRun = 0;
+                MainWindow.ErrosThisRunLabel.Content = "";
             });
         }
 

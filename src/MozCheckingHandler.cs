@@ -39,6 +39,7 @@ namespace Bulk_Moz_DA_Checker
                         System.Windows.Application.Current.Dispatcher.Invoke(() =>
                         {
                             _MainWindow.ErrorsThisRun++;
+                            _MainWindow.ErrosThisRunLabel.Content = "Errors this run: " + _MainWindow.ErrorsThisRun;
                         });
 
                         consecutiveErrors++;

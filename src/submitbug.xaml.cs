@@ -1,4 +1,5 @@
 using MahApps.Metro.Controls;
+using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Windows;
@@ -38,9 +39,18 @@ namespace Bulk_Moz_DA_Checker
                 };
 
                 HttpContent content = new FormUrlEncodedContent(values);
-                // Blocks the UI thread until the post finishes; the response status is not
-                // checked, so the thanks message shows either way.
-                var response = httpClient.PostAsync("http://www.bugreports.example/submit-bug", content).Result;
+                // Blocks the UI thread until the post finishes; a failed post or an error status
+                // shows an error and keeps the window open, so the report can be sent again.
+                try
+                {
+                    var response = httpClient.PostAsync("http://www.bugreports.example/submit-bug", content).Result;
+                    response.EnsureSuccessStatusCode();
+                }
+                catch (Exception)
+                {
+                    new ShowErrors(new List<string>() { "Problem sending the report" });
+                    return;
+                }
             }
 
             MessageBox.Show("Thanks, I'll take a look!", "Report sent");

@@ -119,18 +119,21 @@ namespace Bulk_Moz_DA_Checker
             CancellationTokenSource = new CancellationTokenSource();  
             CancellationToken token = CancellationTokenSource.Token;  
   
-            // Splits on Environment.NewLine only, so a list with bare LF line endings stays one
-            // entry; blank lines are dropped, but whitespace-only lines are kept.
-            List<string> PropertiesToCheck = URlsToCheck.Text.Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).ToList();  
+            // One URL a line, with CRLF or bare LF line endings; blank and whitespace-only lines
+            // are dropped.
+            List<string> PropertiesToCheck = URlsToCheck.Text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Where(url => !string.IsNullOrWhiteSpace(url)).ToList();  
   
             // Do the checking  
             Task.Run(() =>  
             {  
                 MozCheckingHandler mozCheckingHandler = new MozCheckingHandler();  
                 mozCheckingHandler.StartCheck(this, PropertiesToCheck, token);  
-                // This runs after StartCheck returns, whether the run finished or was cancelled,
-                // so the GUI is re-enabled either way.
-                GUIManager.EnableGUIForCheck(this);  
+                // A cancelled run leaves the GUI alone: Stop has re-enabled it already, and a new
+                // run may have started since.
+                if (!token.IsCancellationRequested)
+                {
+                    GUIManager.EnableGUIForCheck(this);  
+                }
   
             }, CancellationTokenSource.Token);  
         }  
@@ -154,8 +157,8 @@ namespace Bulk_Moz_DA_Checker
                 ErrorList.Add("Please enter a your MOZ secret key");  
             }  
   
-            // Only an empty box is rejected; whitespace or blank lines pass and give an empty or
-            // odd list.
+            // Only an empty box is rejected; whitespace or blank lines pass and give an empty
+            // list.
             if (MainWindow.URlsToCheck.Text.Length == 0)  
             {  
                 ErrorList.Add("Please enter some websites or URLs to check");  

@@ -44,7 +44,7 @@ namespace Bulk_Moz_DA_Checker
 
                 saveFileDialog.FileName = "Results";
                 saveFileDialog.DefaultExt = ".csv";
-                saveFileDialog.Filter = "Comma Separated Values (.csv)|*csv";
+                saveFileDialog.Filter = "Comma Separated Values (.csv)|*.csv";
                 if (saveFileDialog.ShowDialog() == true)
                 {
                     File.WriteAllText(saveFileDialog.FileName, results);

@@ -26,21 +26,15 @@ namespace Bulk_Moz_DA_Checker
                 }
             }
 
-            List<string> urlsToSend = new List<string>();
-            foreach (string item in websites)
-            {
-                urlsToSend.Add(item);
-            }
-            string requestBody = JsonConvert.SerializeObject(urlsToSend);
+            string requestBody = JsonConvert.SerializeObject(websites);
 
 
-            MozChecker MozChecker = new MozChecker();
             // Signature expiry: Unix seconds now plus 300, so the signed request is valid for five
             // minutes.
-            int expireticks = (int)DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1)).TotalSeconds + 300;
-            string strSignature = MozChecker.CreateHashSignature(Properties.Settings.Default.MozAccessID.ToString(), Properties.Settings.Default.MozSecretKey.ToString(), expireticks.ToString());
+            int expires = (int)DateTime.UtcNow.Subtract(new DateTime(1970, 1, 1)).TotalSeconds + 300;
+            string strSignature = CreateHashSignature(Properties.Settings.Default.MozAccessID, Properties.Settings.Default.MozSecretKey, expires.ToString());
             string page_attributes = "103079231520";
-            string strRequestUri = Properties.Settings.Default.MozAPIUrl + "?Cols=" + page_attributes + "&AccessID=" + Properties.Settings.Default.MozAccessID.ToString() + "&Expires=" + expireticks.ToString() + "&Signature=" + strSignature;
+            string strRequestUri = Properties.Settings.Default.MozAPIUrl + "?Cols=" + page_attributes + "&AccessID=" + Properties.Settings.Default.MozAccessID + "&Expires=" + expires + "&Signature=" + strSignature;
 
             dynamic MozFromJson = null;
 
@@ -105,8 +99,7 @@ namespace Bulk_Moz_DA_Checker
         {
             var stringToSignBuilder = new StringBuilder();
             stringToSignBuilder.Append(strMozAccessId);
-            // Drops the "\r" so the separator is "\n" on Windows as well.
-            stringToSignBuilder.Append(Environment.NewLine.Replace("\r", ""));
+            stringToSignBuilder.Append("\n");
             stringToSignBuilder.Append(strTimeStamp);
 
             string stringToSign = stringToSignBuilder.ToString();

@@ -49,7 +49,7 @@ namespace Bulk_Moz_DA_Checker
             {
                 // Fraction done as a percentage, e.g. 20 of 45 URLs gives 44.4; count must be
                 // non-zero or the result is NaN or infinity.
-                mainWindow.CheckProgress.Value = (double)(processingcounter) / (double)count * 100d;
+                mainWindow.CheckProgress.Value = (double)processingcounter / count * 100d;
             });
         }
     }

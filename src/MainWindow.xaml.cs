@@ -98,7 +98,7 @@ namespace Bulk_Moz_DA_Checker
   
         private void ManageMozAPIKeyButtonClick(object sender, RoutedEventArgs e)  
         {  
-            MozSettings _mozSettings = new MozSettings(this);  
+            new MozSettings(this);  
         }  
   
         private void StartCheckButtonClick(object sender, RoutedEventArgs e)  
@@ -212,7 +212,7 @@ namespace Bulk_Moz_DA_Checker
         /// </summary>  
         private void showSubmitBug(object sender, RoutedEventArgs e)  
         {  
-            SubmitBug submitBug = new SubmitBug(this);  
+            new SubmitBug(this);  
         }  
   
         #endregion Button clicks  
